@@ -781,6 +781,10 @@ public SteeringWheel steeringWheel;
         btnhazardOn.SetActive(WheelControllerGenericNew.curStatus.isHazard);
         btnhazardOff.SetActive(!WheelControllerGenericNew.curStatus.isHazard);
         target.GetComponent<EVP.VehicleVisuals>().SetHazardIndicators(WheelControllerGenericNew.curStatus.isHazard);
+        if (WheelControllerGenericNew.curStatus.isHazard)
+        {
+            StartCoroutine(hazardson());
+        }
     }
     public void onClickLights()
     {
@@ -838,6 +842,11 @@ public SteeringWheel steeringWheel;
             WheelControllerGenericNew.curStatus.indi = 0;
 
         leftindi = !leftindi;
+        if (leftindi)
+        {
+            StartCoroutine(indiLefton());
+            StartCoroutine(leftIndiOn());
+        }
 
         if (rightindi)
         {
@@ -866,6 +875,11 @@ public SteeringWheel steeringWheel;
             WheelControllerGenericNew.curStatus.indi = 0;
 
         rightindi = !rightindi;
+        if (rightindi)
+        {
+            StartCoroutine(indirighton());
+            StartCoroutine(rightIndiOn());
+        }
 
         if (leftindi)
         {
