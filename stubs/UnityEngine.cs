@@ -244,19 +244,16 @@ namespace UnityEngine
         {
             get
             {
-                float x = value.X, y = value.Y, z = value.Z, w = value.W;
-                float sinPitch = Math.Clamp(-2f * (y * z - w * x), -1f, 1f);
-                float pitch = (float)Math.Asin(sinPitch);
-                float yaw, roll = 0f;
-                if (Math.Abs(sinPitch) < 0.99999f)
-                {
-                    yaw = (float)Math.Atan2(2f * (x * z + w * y), 1f - 2f * (x * x + y * y));
-                    roll = (float)Math.Atan2(2f * (x * y + w * z), 1f - 2f * (x * x + z * z));
-                }
-                else
+                double x = value.X, y = value.Y, z = value.Z, w = value.W;
+                double r02 = 2 * (x * z + w * y), r22 = 1 - 2 * (x * x + y * y);
+                double cosPitch = Math.Sqrt(r02 * r02 + r22 * r22);
+                double pitch = Math.Atan2(-2 * (y * z - w * x), cosPitch);
+                double yaw = Math.Atan2(r02, r22), roll = Math.Atan2(2 * (x * y + w * z), 1 - 2 * (x * x + z * z));
+                if (cosPitch < 1e-3)
                 {
                     // Gimbal lock: all of the turn is put on the Y axis, as Unity does.
-                    yaw = (float)Math.Atan2(-2f * (x * z - w * y), 1f - 2f * (y * y + z * z));
+                    yaw = Math.Atan2(-2 * (x * z - w * y), 1 - 2 * (y * y + z * z));
+                    roll = 0;
                 }
                 return new Vector3(Degrees(pitch), Degrees(yaw), Degrees(roll));
             }
@@ -266,9 +263,9 @@ namespace UnityEngine
             }
         }
 
-        static float Degrees(float radians)
+        static float Degrees(double radians)
         {
-            float degrees = (float)Math.Round(radians / Radians, 4);
+            float degrees = (float)Math.Round(radians * 180 / Math.PI, 4);
             return degrees < 0f ? degrees + 360f : degrees + 0f;
         }
     }
@@ -299,10 +296,7 @@ namespace UnityEngine
 
     public enum DeviceOrientation
     {
-        Unknown,
-        Portrait,
-        LandscapeLeft,
-        LandscapeRight
+        Unknown
     }
 
     // The device: the host sets what its sensors read.
