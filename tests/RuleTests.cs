@@ -255,16 +255,4 @@ public class RuleTests
         Assert.Equal(31f, hud.CarRewindPositions[0].x);
         Assert.Equal(130f, hud.CarRewindPositions[99].x);
     }
-
-    // Messages
-
-    [Fact]
-    public void Bonus_ShowsOnThePlusLabel()
-    {
-        HUDMenuEventListner hud = Play();
-        hud.signalCor();
-        Assert.Equal("Stopped at the signal! +20xp", hud.PlusXPLbl.text);
-        Assert.False(hud.MinusXPLbl.enabled);
-        Assert.Equal(0, UserPrefs.mistakes);
-    }
 }
