@@ -149,7 +149,8 @@ public SteeringWheel steeringWheel;
         
         rpmSprite.fillAmount = 0f;
         soundManagerAudio = GameObject.Find("SoundManager").GetComponent<AudioSource>();
-        // Halves the music for the level. OnDestroy doubles it back.
+        // Halves the music for the level. OnDestroy doubles it back, and undoes the accelerator's
+        // quartering too if it is still on.
         soundManagerAudio.volume = soundManagerAudio.volume/2;
 
         SubMenusManager.Instance.SetHud(this.gameObject);
@@ -218,7 +219,7 @@ public SteeringWheel steeringWheel;
     {
         if (soundManagerAudio)
         {
-            soundManagerAudio.volume = soundManagerAudio.volume * 2;
+            soundManagerAudio.volume = soundManagerAudio.volume * (soundChanged ? 8 : 2);
         }
     }
 
@@ -270,9 +271,14 @@ public SteeringWheel steeringWheel;
             {
               
                 // The bar's fill (0 to 1) picks a recorded frame by percent: a fill of 0.37 gives
-                // index 37. While the fill is below 1 the index runs 0 to 99, so both rewind
-                // arrays need at least 100 entries. At a full bar the car is left where it is.
+                // index 37, held at the last recorded frame. While the fill is below 1 the index runs
+                // 0 to 99, so both rewind arrays need at least 100 entries. At a full bar the car is
+                // left where it is.
                 int j = (int)(RewindBar.fillAmount * 100);
+                if (j >= RewindArrawyLength)
+                {
+                    j = RewindArrawyLength - 1;
+                }
 
                 if (RewindBar.fillAmount < 1)
                     {
@@ -575,7 +581,7 @@ public SteeringWheel steeringWheel;
                 gearLabel.text = "R";
             }
         }
-        else
+        else if (targetNew)
         {
             if (targetNew.speed > 0f)
             {
@@ -669,8 +675,7 @@ public SteeringWheel steeringWheel;
         CarRewindPositions = new Vector3[Record.CarsState.Length];
         CarRewindRotations = new Quaternion[Record.CarsState.Length];
 
-        // Not yet wrapped: only the first Counter slots are filled. The remaining slots keep their
-        // default values.
+        // Not yet wrapped: only the first Counter slots are filled, and the bar stops at the last.
         if (!Record.Circular)
         {
             RewindArrawyLength = Record.Counter;
@@ -754,7 +759,10 @@ public SteeringWheel steeringWheel;
             if (WheelControllerGenericNew.curStatus.isWiper)
             {
                 WheelControllerGenericNew.curStatus.isWiper = !WheelControllerGenericNew.curStatus.isWiper;
-                target.GetComponent<EVP.VehicleVisuals>().EnableWipers(WheelControllerGenericNew.curStatus.isWiper);
+                if (target)
+                {
+                    target.GetComponent<EVP.VehicleVisuals>().EnableWipers(WheelControllerGenericNew.curStatus.isWiper);
+                }
             }
         }
 
@@ -772,7 +780,10 @@ public SteeringWheel steeringWheel;
         WheelControllerGenericNew.curStatus.isWiper = !WheelControllerGenericNew.curStatus.isWiper;
         btnwiperOn.SetActive(WheelControllerGenericNew.curStatus.isWiper);
         btnwiperOff.SetActive(!WheelControllerGenericNew.curStatus.isWiper);
-        target.GetComponent<EVP.VehicleVisuals>().EnableWipers(WheelControllerGenericNew.curStatus.isWiper);
+        if (target)
+        {
+            target.GetComponent<EVP.VehicleVisuals>().EnableWipers(WheelControllerGenericNew.curStatus.isWiper);
+        }
         SoundManager.Instance.Wiper();
     }
     public void onClickHazard()
@@ -780,7 +791,10 @@ public SteeringWheel steeringWheel;
         WheelControllerGenericNew.curStatus.isHazard = !WheelControllerGenericNew.curStatus.isHazard;
         btnhazardOn.SetActive(WheelControllerGenericNew.curStatus.isHazard);
         btnhazardOff.SetActive(!WheelControllerGenericNew.curStatus.isHazard);
-        target.GetComponent<EVP.VehicleVisuals>().SetHazardIndicators(WheelControllerGenericNew.curStatus.isHazard);
+        if (target)
+        {
+            target.GetComponent<EVP.VehicleVisuals>().SetHazardIndicators(WheelControllerGenericNew.curStatus.isHazard);
+        }
         if (WheelControllerGenericNew.curStatus.isHazard)
         {
             StartCoroutine(hazardson());
@@ -795,7 +809,10 @@ public SteeringWheel steeringWheel;
         if (lightsposition > lights.Length)
             lightsposition = 1;
         lights[lightsposition - 1].SetActive(true);
-        target.GetComponent<EVP.VehicleVisuals>().EnableHeadLights(lightsposition > 1 ? true : false, lightsposition);
+        if (target)
+        {
+            target.GetComponent<EVP.VehicleVisuals>().EnableHeadLights(lightsposition > 1 ? true : false, lightsposition);
+        }
     }
     public void onClickSeatBelt()
     {
@@ -856,7 +873,10 @@ public SteeringWheel steeringWheel;
         }
         btnleftIndiOn.SetActive(leftindi);
         btnleftIndiOff.SetActive(!leftindi);
-        target.GetComponent<EVP.VehicleVisuals>().SetLeftIndicator(leftindi);
+        if (target)
+        {
+            target.GetComponent<EVP.VehicleVisuals>().SetLeftIndicator(leftindi);
+        }
     }
     public void onClickRightIndi()
     {
@@ -890,7 +910,10 @@ public SteeringWheel steeringWheel;
 
         btnrightIndiOn.SetActive(rightindi);
         btnrightIndiOff.SetActive(!rightindi);
-        target.GetComponent<EVP.VehicleVisuals>().SetRightIndicator(rightindi);
+        if (target)
+        {
+            target.GetComponent<EVP.VehicleVisuals>().SetRightIndicator(rightindi);
+        }
     }
     public void onClickPauseButton()
     {
@@ -978,7 +1001,9 @@ public SteeringWheel steeringWheel;
     }
     public void onReleaseAccelerateForward()
     {
-        if (WheelControllerGenericNew.curStatus.engine == true)
+        // soundChanged marks a press made with the engine on, so that press also ends after the
+        // engine goes off.
+        if (WheelControllerGenericNew.curStatus.engine == true || soundChanged)
         {
             if (soundChanged)
             {
@@ -1082,7 +1107,10 @@ public SteeringWheel steeringWheel;
         sportsModeOffBtn.SetActive(!WheelControllerGenericNew.curStatus.sportsMode);
         sportsModeOnBtn.SetActive(WheelControllerGenericNew.curStatus.sportsMode);
 
-        target.SportsModeStatus(WheelControllerGenericNew.curStatus.sportsMode);
+        if (target)
+        {
+            target.SportsModeStatus(WheelControllerGenericNew.curStatus.sportsMode);
+        }
 
     }
 
@@ -1468,7 +1496,14 @@ public SteeringWheel steeringWheel;
 
     public void OnParkingComplete()
     {
-        target.gameObject.GetComponent<WheelControllerGenericNew>().levelCompleted(0.3f);
+        if (target)
+        {
+            target.gameObject.GetComponent<WheelControllerGenericNew>().levelCompleted(0.3f);
+        }
+        else
+        {
+            targetNew.gameObject.GetComponent<WheelControllerGenericNew>().levelCompleted(0.3f);
+        }
     }
 
     /// <summary>

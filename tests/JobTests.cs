@@ -154,6 +154,8 @@ public class JobTests
         Assert.Equal("26", hud.speedLabel.text);
         Assert.Equal("1500", hud.rpmLabel.text);
         Assert.Equal("R", hud.gearLabel.text);
+        hud.target = null;
+        Assert.DoesNotContain("Exception", Output(() => EngineLoop.Step(1)));
     }
 
     [Fact]
@@ -168,6 +170,10 @@ public class JobTests
         Assert.False(hud.target.GetComponent<EVP.VehicleVisuals>().wipers);
         Assert.Contains("vehicleStart", Output(hud.onClickEngine));
         Assert.True(WheelControllerGenericNew.curStatus.engine);
+        hud = Play(rcc: true);
+        hud.onClickWiper();
+        Assert.DoesNotContain("Exception", Output(hud.onClickEngine));
+        Assert.False(WheelControllerGenericNew.curStatus.isWiper);
     }
 
     [Fact]
@@ -184,6 +190,8 @@ public class JobTests
         Assert.Contains("wiper", Output(hud.onClickWiper));
         Assert.True(hud.btnwiperOn.activeSelf);
         Assert.True(hud.target.GetComponent<EVP.VehicleVisuals>().wipers);
+        hud = Play(rcc: true);
+        Assert.Contains("wiper", Output(hud.onClickWiper));
     }
 
     [Fact]
@@ -200,6 +208,8 @@ public class JobTests
         EngineLoop.Step(100);
         Assert.False(hud.btnhazardOn.activeSelf);
         Assert.True(hud.btnhazardOff.activeSelf);
+        hud = Play(rcc: true);
+        Assert.DoesNotContain("Exception", Output(hud.onClickHazard));
     }
 
     [Fact]
@@ -215,6 +225,8 @@ public class JobTests
         Assert.True(hud.lights[0].activeSelf);
         Assert.False(hud.lights[2].activeSelf);
         Assert.False(visuals.headLights);
+        hud = Play(rcc: true);
+        Assert.DoesNotContain("Exception", Output(hud.onClickLights));
     }
 
     [Fact]
@@ -243,6 +255,9 @@ public class JobTests
         Assert.True(hud.btnrightIndiOff.activeSelf);
         Assert.Equal(1, UserPrefs.mistakes);
         Assert.Equal("Wrong indicator! -10xp", hud.MinusXPLbl.text);
+        hud = Play(rcc: true);
+        Assert.DoesNotContain("Exception", Output(hud.onClickLeftIndi));
+        Assert.DoesNotContain("Exception", Output(hud.onClickRightIndi));
     }
 
     [Fact]
@@ -252,6 +267,8 @@ public class JobTests
         hud.ToggleSportsMode();
         Assert.True(hud.sportsModeOnBtn.activeSelf);
         Assert.True(hud.target.sportsMode);
+        hud = Play(rcc: true);
+        Assert.DoesNotContain("Exception", Output(hud.ToggleSportsMode));
     }
 
     [Fact]
@@ -301,6 +318,9 @@ public class JobTests
         EngineLoop.Step(60);
         Assert.Equal(hud.CarRewindPositions[5].x, car.transform.position.x, 2);
         Assert.Equal(5f, hud.CarRewindPositions[5].x);
+        hud.RewindBar.fillAmount = 0.5f;
+        EngineLoop.Step(60);
+        Assert.Equal(20f, car.transform.position.x, 2);
         hud.Rewind_Front_Bar_Released();
         Assert.False(car.GetComponent<Rigidbody>().isKinematic);
         Assert.False(hud.RewindBar.gameObject.activeSelf);
@@ -370,6 +390,10 @@ public class JobTests
         EngineLoop.Step(16);
         Assert.Equal(GameManager.GameState.LEVELCOMPLETE, GameManager.Instance.GetCurrentGameState());
         Assert.Equal(2, UserPrefs.unlockLevelsArrays[0]);
+        hud = Play(rcc: true);
+        hud.OnParkingComplete();
+        EngineLoop.Step(16);
+        Assert.Equal(GameManager.GameState.LEVELCOMPLETE, GameManager.Instance.GetCurrentGameState());
     }
 
     [Fact]
