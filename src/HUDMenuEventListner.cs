@@ -353,13 +353,13 @@ public SteeringWheel steeringWheel;
                     {
                         // Shows minutes and seconds: a time of 125.4 gives "2 : 05". Once the
                         // countdown reaches 0 the label stops updating.
-                        timerLabel.text = string.Format("{0:0} : {1:00}", Mathf.Floor(time / 60), (time % 60)); ;
+                        timerLabel.text = string.Format("{0:0} : {1:00}", Mathf.Floor(time / 60), (time % 60));
                     }
                 }
                 else if (Constants.GameMode == Constants.GAME_MODE.EASY)
                 {
                     time += Time.deltaTime;
-                    timerLabel.text = string.Format("{0:0} : {1:00}", Mathf.Floor(time / 60), (time % 60)); ;
+                    timerLabel.text = string.Format("{0:0} : {1:00}", Mathf.Floor(time / 60), (time % 60));
                 }
 
         }
@@ -811,7 +811,7 @@ public SteeringWheel steeringWheel;
         lights[lightsposition - 1].SetActive(true);
         if (target)
         {
-            target.GetComponent<EVP.VehicleVisuals>().EnableHeadLights(lightsposition > 1 ? true : false, lightsposition);
+            target.GetComponent<EVP.VehicleVisuals>().EnableHeadLights(lightsposition > 1, lightsposition);
         }
     }
     public void onClickSeatBelt()
@@ -1316,7 +1316,7 @@ public SteeringWheel steeringWheel;
 
     private void ini_Status()
     {
-        org = new Vector3(msgPanel.transform.localPosition.x, msgPanel.transform.localPosition.y, msgPanel.transform.localPosition.z);
+        org = msgPanel.transform.localPosition;
         leftindi = false;
         rightindi = false;
 
