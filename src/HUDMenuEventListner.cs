@@ -40,7 +40,7 @@ public SteeringWheel steeringWheel;
 
     private int lightsposition = 1;
     private int gearposition = 1;
-    private int count = 1;
+    private int cameraView = 1;
     private int currentTutorialLabelNo = 1;
 
     public static float SpeedMultiplier = 2.6f;
@@ -53,7 +53,7 @@ public SteeringWheel steeringWheel;
 
     public static bool isTutorialShown, isReverse, isAccel, isLeft, isRight, isBrakePressed;
     public static bool seatbelt, leftindi, rightindi, isReset;
-    private bool isTutorialPresent, isBackDrive, soundChanged, on, lefton, righton, invalidindi;
+    private bool isTutorialPresent, isBackDrive, soundChanged, hazardon, lefton, righton, invalidindi;
     bool levelInformationShown = false;
 
     public bool BarGoingup;
@@ -592,12 +592,12 @@ public SteeringWheel steeringWheel;
                 speedLabel.text = ((int)(targetNew.speed * -SpeedMultiplier)).ToString();
             }
             // The RCC engine RPM is shown less 450 and floored at 0: 1200 shows as 750.
-            int s = (int)(targetNew.engineRPM - 450);
-            if (s < 0)
+            int rpm = (int)(targetNew.engineRPM - 450);
+            if (rpm < 0)
             {
-                s = 0;
+                rpm = 0;
             }
-            rpmLabel.text = s.ToString();
+            rpmLabel.text = rpm.ToString();
             // gearDirection 1 is set only by onClickFwdDrive and shows as R.
             if (gearDirection==1)
             {
@@ -932,10 +932,10 @@ public SteeringWheel steeringWheel;
     {
         if (GameManager.Instance.GetCurrentGameState() != GameManager.GameState.GAMEPLAY)
             return;
-        // count starts at 1 and is incremented first, so presses cycle through views 2, 3, then 1.
-        // Case 3 resets it to 0.
-        count++;
-        switch (count)
+        // cameraView starts at 1 and is incremented first, so presses cycle through views 2, 3, then
+        // 1. Case 3 resets it to 0.
+        cameraView++;
+        switch (cameraView)
         {
             case 1:
                 SingeltonGameplay<GameplayScript>.Instance.Driver.SetActive(true);
@@ -954,7 +954,7 @@ public SteeringWheel steeringWheel;
             case 3:
                 SingeltonGameplay<GameplayScript>.Instance.vehicleCameraController.smoothFollow.distance = 10f;
                 CarEmptyBody.transform.localRotation = Quaternion.Euler(85f, 0f, 0f);
-                count = 0;
+                cameraView = 0;
                 break;
         }
     }
@@ -1173,9 +1173,9 @@ public SteeringWheel steeringWheel;
         yield return new WaitForSeconds(1f);
         if (WheelControllerGenericNew.curStatus.isHazard)
         {
-            on = !on;
-            btnhazardOn.SetActive(on);
-            btnhazardOff.SetActive(!on);
+            hazardon = !hazardon;
+            btnhazardOn.SetActive(hazardon);
+            btnhazardOff.SetActive(!hazardon);
             StartCoroutine(hazardson());
         }
     }
